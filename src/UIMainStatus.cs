@@ -1,0 +1,40 @@
+using UnityEngine;
+
+public class UIMainStatus : MonoBehaviour {
+
+	public UILabel label;
+
+	static UIMainStatus instance;
+
+	void Start() {
+	
+		// register singleton
+		instance = this;
+
+	}
+
+	public static void ShowText(string text) {
+
+		ShowText(text, 5.0f);
+
+	}
+
+	/// <summary>
+	/// Needs a started instance; the most recently started one shows the text.
+	/// </summary>
+	public static void ShowText(string text, float duration) {
+
+		instance.label.text = text;
+		instance.label.gameObject.SetActive(true);
+
+		vp_Timer.In(duration, HideText, null);
+		
+	}
+
+	static void HideText() {
+
+		instance.label.gameObject.SetActive(false);
+
+	}
+
+}

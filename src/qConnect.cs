@@ -1,0 +1,50 @@
+using UnityEngine;
+
+public class qConnect : MonoBehaviour {
+	
+	public string version;
+	public string levelName;
+
+	void Start () {
+		// Lets joined clients follow the scene the master client loads, so the level loaded in
+		// OnJoinedRoom stays in step.
+		PhotonNetwork.automaticallySyncScene = true;
+		PhotonNetwork.ConnectUsingSettings(version);
+		// Integer Random.Range excludes its upper bound, so names run Player1 to Player9998.
+		PhotonNetwork.playerName = "Player" + Random.Range(1, 9999);
+	}
+
+	void OnJoinedRoom()
+	{
+		Application.LoadLevel(levelName);
+	}
+
+	void OnGUI()
+	{
+		if(PhotonNetwork.connected && !PhotonNetwork.inRoom)
+		{
+			if(PhotonNetwork.countOfRooms == 0)
+			{
+				if(GUI.Button(new Rect(0,0,100,30), "Create Room"))
+				{
+					// Create and Join share this fixed room name; change both together.
+					PhotonNetwork.CreateRoom("Tibers", true, true, 16);
+					PlayerPrefs.SetString("Name", PhotonNetwork.playerName);
+				}
+			}
+			else
+				GUI.Label(new Rect(0,0,500,30), "The room has been created");
+			
+			if(GUI.Button(new Rect(0,60,100,30), "Join Room"))
+			{
+				PhotonNetwork.JoinRoom("Tibers");
+				PlayerPrefs.SetString("Name", PhotonNetwork.playerName);
+			}
+			
+			GUI.Label(new Rect(0,140,500,30), "Players in game: " + (PhotonNetwork.countOfPlayers - 1));
+			GUI.Label(new Rect(0,160,500,30), "Version: "+version);
+			
+			PhotonNetwork.playerName = GUI.TextField(new Rect(0,100,100,30), PhotonNetwork.playerName);
+		}
+	}
+}
