@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public static class RankSystem
+{
+	public static void AddXP(int xp){
+		PlayerStatistics.Add("XP", xp);
+	}
+}
