@@ -198,7 +198,7 @@ public static class Program
 			else if(player != null){
 				world.Add("Player(" + ControllerSystem.instance.team + ", " + player.weapon + ", " + player.color + ") at " + g.transform.position);
 			}
-			else if(g.name == "SpectatorCamera" || g.GetComponent<PickupPistol>() != null || g.GetComponent<PickupItem>() != null){
+			else if(g.name == "SpectatorCamera" || g.name == "Joy" || g.name == "Stick" || g.GetComponent<PickupPistol>() != null || g.GetComponent<PickupItem>() != null){
 				world.Add(g.name + " at " + g.transform.position);
 			}
 			else if(g.GetComponent<GraveSystem>() != null){

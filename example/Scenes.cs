@@ -45,20 +45,20 @@ public static class Scenes
 		toast.label = Label("ToastLabel", null);
 		toast.label.gameObject.SetActive(false);
 
-		UIChat chat = new GameObject("Chat").AddComponent<UIChat>();
+		UIChat chat = new GameObject("UIChat").AddComponent<UIChat>();
 		chat.label = Label("ChatLabel", chat.gameObject);
 		chat.mInput = Input("ChatInput", chat.gameObject, chat.OnSubmit);
 
-		UIPause pause = new GameObject("Pause").AddComponent<UIPause>();
+		UIPause pause = new GameObject("UIPause").AddComponent<UIPause>();
 		pause.pausePanel = new GameObject("PausePanel");
 		Button("Exit", pause.pausePanel, pause.OnExit);
 		pause.pausePanel.SetActive(false);
 
-		UIPlayerStatistics statistics = new GameObject("Statistics").AddComponent<UIPlayerStatistics>();
+		UIPlayerStatistics statistics = new GameObject("UIPlayerStatistics").AddComponent<UIPlayerStatistics>();
 		statistics.root = new GameObject("StatisticsPanel");
-		statistics.serverNameLabel = Label("Server", statistics.root);
-		statistics.roundLabel = Label("Round", statistics.root);
-		statistics.playersLabel = Label("Players", statistics.root);
+		statistics.serverNameLabel = Label("ServerName", statistics.root);
+		statistics.roundLabel = Label("RoundCount", statistics.root);
+		statistics.playersLabel = Label("PlayerCount", statistics.root);
 		statistics.parent = new GameObject("List");
 		statistics.parent.transform.parent = statistics.root.transform;
 		Button("Close", statistics.root, statistics.OnCloseStatistics);
