@@ -39,9 +39,11 @@ public static class Program
 			return true;
 		}
 		string rest = line.Trim().Substring(w[0].Length).Trim();
+		bool done = true;
 		switch(w[0]){
 		case "click":
-			return Click(rest);
+			done = Click(rest);
+			break;
 		case "type":
 			UIInput input = Selected();
 			if(input != null){
@@ -52,10 +54,10 @@ public static class Program
 			}
 			break;
 		case "submit":
-			if(Selected() == null){
-				return false;
+			done = Selected() != null;
+			if(done){
+				Selected().Submit();
 			}
-			Selected().Submit();
 			break;
 		case "press":
 			KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), w[1], true);
@@ -79,14 +81,17 @@ public static class Program
 			Wait(Number(w[1]));
 			return true;
 		case "create":
-			return PhotonServer.CreateRoom(PhotonServer.Remote(w[1]), w.Length > 2 ? w[2] : "Tibers", 16);
+			done = PhotonServer.CreateRoom(PhotonServer.Remote(w[1]), w.Length > 2 ? w[2] : "Tibers", 16);
+			break;
 		case "join":
-			return PhotonServer.JoinRoom(PhotonServer.Remote(w[1]), w.Length > 2 ? w[2] : PhotonServer.rooms.Select(r => r.name).FirstOrDefault());
+			done = PhotonServer.JoinRoom(PhotonServer.Remote(w[1]), w.Length > 2 ? w[2] : PhotonServer.rooms.Select(r => r.name).FirstOrDefault());
+			break;
 		case "leave":
 			PhotonServer.Disconnect(PhotonServer.Remote(w[1]));
 			break;
 		case "rpc":
-			return PhotonServer.Rpc(w[1], w[2], string.Join(" ", w.Skip(3)));
+			done = PhotonServer.Rpc(w[1], w[2], string.Join(" ", w.Skip(3)));
+			break;
 		case "background":
 			background = true;
 			Engine.Broadcast("OnApplicationPause", true);
@@ -99,7 +104,7 @@ public static class Program
 			return false;
 		}
 		Wait(0.2f);
-		return true;
+		return done;
 	}
 
 	/// <summary>
@@ -129,8 +134,6 @@ public static class Program
 	static bool Click(string name){
 		if(GUI.drawn.Contains("[" + name + "]")){
 			GUI.click = name;
-			Engine.Frame();
-			Wait(0.2f);
 			return true;
 		}
 		List<GameObject> found = Active().Where(g => g.name == name).ToList();
@@ -148,7 +151,6 @@ public static class Program
 		Engine.Frame();
 		target.SendMessage("OnPress", false);
 		target.SendMessage("OnClick");
-		Wait(0.2f);
 		return true;
 	}
 

@@ -328,6 +328,7 @@ public static class PhotonServer
 			rooms.Clear();
 			players.Clear();
 			callbacks.Clear();
+			PhotonNetwork.player.customProperties.Clear();
 			PhotonNetwork.room = null;
 			PhotonNetwork.connected = false;
 		}

@@ -142,6 +142,9 @@ namespace UnityEngine
 
 		internal static void Remove(GameObject g){
 			g.destroyed = true;
+			foreach(Component c in g.components){
+				c.destroyed = true;
+			}
 			objects.Remove(g);
 			foreach(Transform child in g.transform.children.ToArray()){
 				Remove(child.gameObject);
