@@ -20,8 +20,13 @@ public static class Program
 		string line;
 		while((line = Console.ReadLine()) != null && line.Trim() != "quit"){
 			Console.WriteLine("> " + line);
-			if(!Run(line)){
-				Console.WriteLine("unknown command or target: " + line);
+			try{
+				if(!Run(line)){
+					Console.WriteLine("unknown command or target: " + line);
+				}
+			}
+			catch(Exception e){
+				Console.WriteLine("bad command: " + (e.InnerException ?? e).Message);
 			}
 			Console.WriteLine(Screen());
 		}
