@@ -26,13 +26,6 @@ namespace UnityEngine
 			return Engine.Clone((GameObject)original, position, rotation.eulerAngles);
 		}
 
-		public static void Destroy(Object obj){
-			GameObject g = obj as GameObject;
-			if(g != null){
-				Engine.Remove(g);
-			}
-		}
-
 		public static void DontDestroyOnLoad(Object target){
 			GameObject g = target as GameObject ?? ((Component)target).gameObject;
 			g.kept = true;
