@@ -22,8 +22,13 @@ public class PhotonPlayer
 	public Hashtable customProperties = new Hashtable();
 
 	public void SetCustomProperties(Hashtable properties){
+		Merge(customProperties, properties);
+	}
+
+	/// <summary>New values replace old ones of the same key; the other keys stay.</summary>
+	internal static void Merge(Hashtable into, Hashtable properties){
 		foreach(DictionaryEntry e in properties){
-			customProperties[e.Key] = e.Value;
+			into[e.Key] = e.Value;
 		}
 	}
 
@@ -43,9 +48,7 @@ public class Room
 	public int playerCount { get{ return players.Count; } }
 
 	public void SetCustomProperties(Hashtable properties){
-		foreach(DictionaryEntry e in properties){
-			customProperties[e.Key] = e.Value;
-		}
+		PhotonPlayer.Merge(customProperties, properties);
 	}
 }
 

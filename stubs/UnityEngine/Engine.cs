@@ -101,7 +101,7 @@ namespace UnityEngine
 			}
 		}
 
-		internal static MethodInfo Find(Type type, string name, int argCount){
+		static MethodInfo Find(Type type, string name, int argCount){
 			string key = type.FullName + "." + name + argCount;
 			MethodInfo m;
 			if(!methods.TryGetValue(key, out m)){
