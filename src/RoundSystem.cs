@@ -215,7 +215,7 @@ public class RoundSystem : Photon.MonoBehaviour
 			if(pistolScene[i].id == ID){
 				pistolScene[i].gameObject.SetActive(false);
 				pistolScenePool.Add(pistolScene[i]);
-				pistolScene.RemoveAt(i);
+				pistolScene.RemoveAt(i--);
 			}
 		}
 	}
@@ -294,7 +294,7 @@ public class RoundSystem : Photon.MonoBehaviour
 				}
 				itemScene[i].gameObject.SetActive(false);
 				itemScenePool.Add(itemScene[i]);
-				itemScene.RemoveAt(i);
+				itemScene.RemoveAt(i--);
 			}
 		}
 	}
@@ -631,7 +631,7 @@ public class RoundSystem : Photon.MonoBehaviour
 			if(PauseTimer == null){
 				PauseTimer = new System.Timers.Timer();
 				PauseTimer.Elapsed += new System.Timers.ElapsedEventHandler((object source, System.Timers.ElapsedEventArgs e) => {
-					PauseTimer.Stop();
+					((System.Timers.Timer)source).Stop();
 					PauseTimer = null;
 					if(isPause){
 						UIPause.instance.OnExit();

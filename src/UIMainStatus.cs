@@ -5,6 +5,7 @@ public class UIMainStatus : MonoBehaviour {
 	public UILabel label;
 
 	static UIMainStatus instance;
+	static vp_Timer.Handle hideTimer = new vp_Timer.Handle();
 
 	void Start() {
 	
@@ -27,7 +28,8 @@ public class UIMainStatus : MonoBehaviour {
 		instance.label.text = text;
 		instance.label.gameObject.SetActive(true);
 
-		vp_Timer.In(duration, HideText, null);
+		// A new text restarts the one hiding timer.
+		vp_Timer.In(duration, HideText, hideTimer);
 		
 	}
 

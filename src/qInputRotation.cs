@@ -41,6 +41,8 @@ public class qInputRotation : MonoBehaviour {
 	{
 		qInput.SetAxis(axisNameX, 0);//сбрасываем обработку данных
 		qInput.SetAxis(axisNameY, 0);
+		touchID = -1;//и отпускаем касание
+		isDrag = false;
 	}
 	
 	void Update () 

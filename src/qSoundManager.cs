@@ -109,6 +109,8 @@ public class qSoundManager : MonoBehaviour
     /// </summary>
     SoundObjectClass GetEnableSoundObject(string soundName, bool isRemove)
     {
+        // Sound objects destroyed with a scene, or with their parent, leave the list here.
+        soundObjectEnable.RemoveAll(s => s.go == null);
         for (int i = 0; i < soundObjectEnable.Count; i++)
         {
             if (soundObjectEnable[i].name == soundName)
@@ -127,6 +129,7 @@ public class qSoundManager : MonoBehaviour
 
     SoundObjectClass GetPauseSoundObject(string soundName,bool isRemove)
     {
+        soundObjectPause.RemoveAll(s => s.go == null);
         for (int i = 0; i < soundObjectPause.Count; i++)
         {
             if (soundObjectPause[i].name == soundName)

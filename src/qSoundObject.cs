@@ -37,10 +37,10 @@ public class qSoundObject : MonoBehaviour
         soundVolume = volume;
         soundSource.volume = soundVolume;
 
-        // Waits only the remaining time, e.g. a 3 s clip at 1.2 s schedules 1.8 s. Looped sounds
-        // never schedule it.
+        // Waits only the remaining time at the source's pitch, e.g. a 3 s clip at 1.2 s schedules
+        // 1.8 s, or 3.6 s at half speed. Looped sounds never schedule it.
         if (soundSource.loop == false)
-            Invoke("OnStop", soundClip.length - soundSource.time);
+            Invoke("OnStop", (soundClip.length - soundSource.time) / soundSource.pitch);
 
         soundSource.Play();
     }

@@ -8,8 +8,10 @@ public class vp_Timer : MonoBehaviour
 {
 	public delegate void Callback();
 
+	/// <summary>Handed in again, it cancels the event it held.</summary>
 	public class Handle
 	{
+		internal System.Action action;
 	}
 
 	static vp_Timer runner;
@@ -18,6 +20,11 @@ public class vp_Timer : MonoBehaviour
 		if(runner == null){
 			runner = new GameObject("vp_Timer").AddComponent<vp_Timer>();
 		}
-		Engine.Schedule(runner, null, () => callback(), delay, -1);
+		System.Action action = () => callback();
+		if(timerHandle != null){
+			Engine.timers.RemoveAll(t => t.action != null && t.action == timerHandle.action);
+			timerHandle.action = action;
+		}
+		Engine.Schedule(runner, null, action, delay, -1);
 	}
 }

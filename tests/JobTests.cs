@@ -243,6 +243,21 @@ public class JobTests
 		qSoundManager.SetGlobalVolume(0.3f);
 		Assert.Equal(0.3f, qSoundManager.GetGlobalVolume());
 		qSoundManager.SetGlobalVolume(1f);
+		// At half speed the 1 s shot plays for 2 s before it goes back to the pool.
+		qSoundManager.Play("Shot", 1, false, 0.5f);
+		Engine.Wait(1.5f);
+		Assert.True(shot.gameObject.activeInHierarchy);
+		Engine.Wait(0.6f);
+		Assert.False(shot.gameObject.activeInHierarchy);
+		// A manager kept across a level load forgets the sound objects the load dropped.
+		qSoundManager manager = World.Find<qSoundManager>();
+		Object.DontDestroyOnLoad(manager);
+		qSoundManager.Play("Music", true);
+		World.Run("click Pause", "click Exit");
+		qSoundManager.Stop("Music");
+		qSoundManager.Play("Music", true);
+		Assert.True(World.Find<qSoundObject>().soundSource.isPlaying);
+		manager.gameObject.SetActive(false);
 	}
 
 	[Fact]
