@@ -106,8 +106,7 @@ public class RoundSystem : Photon.MonoBehaviour
 			UIStatus.instance.OnNewLine(text);
 		}
 		else{
-			string text2 = Localization.Get(localize);
-			text = text.Replace("@", text2);
+			text = text.Replace("@", Localization.Get(localize));
 			UIStatus.instance.OnNewLine(text);
 		}
 	}
@@ -122,8 +121,7 @@ public class RoundSystem : Photon.MonoBehaviour
 			UIMainStatus.ShowText(text);
 		}
 		else{
-			string text2 = Localization.Get(localize);
-			text = text.Replace("@", text2);
+			text = text.Replace("@", Localization.Get(localize));
 			UIMainStatus.ShowText(text);
 		}
 	}
@@ -408,7 +406,7 @@ public class RoundSystem : Photon.MonoBehaviour
 
 			int pistolID = mPlayer[UnityEngine.Random.Range(0, mPlayer.Count)].ID;
 			vp_Timer.In(0.2f, ()=>{
-				UpdateRoundStatus(RoundSystem.RoundState.StartRound);
+				UpdateRoundStatus(RoundState.StartRound);
 				PhotonCustomValue.SetRound(PhotonNetwork.room);
 			});
 			vp_Timer.In(0.5f, ()=>{
@@ -478,14 +476,14 @@ public class RoundSystem : Photon.MonoBehaviour
 
 
 	void OnPlayRound(){
-		UpdateRoundStatus(RoundSystem.RoundState.PlayRound);
+		UpdateRoundStatus(RoundState.PlayRound);
 	}
 	
 	
 	void OnStartFinishRound(){
 		if(PhotonNetwork.isMasterClient){
 			OnEventDispatch("FinishRound");
-			UpdateRoundStatus(RoundSystem.RoundState.EndRound);
+			UpdateRoundStatus(RoundState.EndRound);
 		}
 	}
 	
@@ -496,14 +494,14 @@ public class RoundSystem : Photon.MonoBehaviour
 	}
 	
 	[RPC]
-	void OnFinishRoundSettings(int t){
+	void OnFinishRoundSettings(int winTeam){
 		
 		isFinishRound = true;
 		StopTimePickupItem();
 
 		PlayerStatistics.SetRounds();
 		
-		if(playerTeam == (Team)t){
+		if(playerTeam == (Team)winTeam){
 			PlayerStatistics.SetWinRounds();
 
 			switch(ControllerSystem.instance.team){
@@ -614,7 +612,7 @@ public class RoundSystem : Photon.MonoBehaviour
 	
 	[RPC]
 	void PhotonUpdateRoundStatus(string status){
-		roundState = (RoundSystem.RoundState)Enum.Parse(typeof(RoundSystem.RoundState), status);
+		roundState = (RoundState)Enum.Parse(typeof(RoundState), status);
 	}
 
 
