@@ -9,13 +9,13 @@ public class DeviceInfo
         // Por ejemplo, los dispositivos HTC Nexus One se identifican como "passion".
         public string CODENAME;
 
-        // Identificador del sistema de construcción de aumento.
+        // Identificador interno de la compilación incremental.
     //  Normalmente, no es útil para mostrar a los usuarios.
         public string INCREMENTAL;
 
         // La versión actual de sistema visible de usuario.
         public string RELEASE;
 
-        // El girón del sistema operativo en ejecución.
+        // La versión del SDK del sistema operativo en ejecución.
         public int SDK;
 }
